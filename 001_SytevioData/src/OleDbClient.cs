@@ -1,0 +1,202 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Data.OleDb;
+using System.Configuration;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.IO;
+using Sytevio.UI;
+
+namespace Sytevio.Data{
+public class OleDbClient:Sytevio.UI.Page{
+	private OleDbConnection conn;
+	private DataSet data;
+	public OleDbConnection Conn{get{return conn;}set{conn=value;}}
+	public DataSet Data{get{return data;}set{data=value;}}
+	public DataTableCollection Tables{get{return data.Tables;}}//2005-10-10
+	private ArrayList adapters=new ArrayList();
+	//构造函数
+			public
+OleDbClient(string dbpath,string password){data=new DataSet();
+			if(dbpath.IndexOf(":")==-1)dbpath=HttpContext.Current.Server.MapPath(dbpath);//updated2005-12-28
+			if(password==null){
+			conn=new OleDbConnection("Provider = Microsoft.Jet.OLEDB.4.0;Data Source = "+dbpath);
+				}else{conn=new OleDbConnection("Provider = Microsoft.Jet.OLEDB.4.0;Data Source = "+dbpath+";Jet OLEDB:Database Password="+password+";");}
+			conn.Open();
+			OleDbDataAdapter adapter=new OleDbDataAdapter("select * from [b_config]",conn);
+			DataSet adpSet=new DataSet();
+			try{
+			adapter.Fill(adpSet,"config");
+			DataRow row=adpSet.Tables[0].Rows[0];
+			for(int c=0;c<row.Table.Columns.Count;c++){
+				Configuration.Add(row.Table.Columns[c].ColumnName,row[c].ToString());
+			}
+			}catch{}finally{adpSet.Dispose();adapter.Dispose();}
+			}
+			public
+OleDbClient(string dbpath):this(dbpath,null){}
+			public
+OleDbClient():this(ConfigurationSettings.AppSettings["OleConnString"],null){}
+		protected override void
+OnError(EventArgs e){
+			Dispose();base.OnError(e);}
+		protected override void
+OnUnload(EventArgs e){
+			Dispose();base.OnUnload(e);}
+		public override void
+Dispose(){
+			if(Conn.State==ConnectionState.Open){Conn.Close();Conn.Dispose();}
+			this.Data.Clear();this.Data.Dispose();
+			}
+		public void
+Dispose(bool end){
+			Conn.Close();Conn.Dispose();this.Data.Clear();this.Data.Dispose();
+			if(end)HttpContext.Current.Response.End();
+			}
+		public void
+Fill(string command,string srcTable){
+			try{data.Tables[srcTable].Clear();//先清空表数据
+			}catch(NullReferenceException){}
+			OleDbDataAdapter adapter=new OleDbDataAdapter(command,conn);
+			adapter.Fill(data,srcTable);
+			adapters.Add(adapter);
+			}
+		public void
+BindGrid(string command,string srcTable,DataGrid srcDataGrid){
+			Fill(command,srcTable);
+			srcDataGrid.DataSource=data.Tables[srcTable].DefaultView;
+			srcDataGrid.DataBind();
+			if(data.Tables[srcTable].Rows.Count==0)srcDataGrid.ShowFooter=true;else srcDataGrid.ShowFooter=false;
+			}
+		public void
+BindGrid(string command,string srcTable,DataGrid srcDataGrid,int pagesize,Label srcLabel){
+			int index;
+			if(HttpContext.Current.Request.QueryString["page"]!=null){index=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{index=1;}
+			Fill(command,srcTable);
+			PagedDataSource page=new PagedDataSource();
+			page.DataSource=this.Data.Tables[srcTable].DefaultView;
+			page.AllowPaging=true;
+			page.PageSize=pagesize;
+			page.CurrentPageIndex=index-1;
+			srcDataGrid.DataSource=page;srcDataGrid.DataBind();
+			srcLabel.Text=GetPagedButtons(index,page.PageCount,pagesize,this.Data.Tables[srcTable].Rows.Count);
+			}
+		public void
+BindGrid(string sql,string filter,string order,string srcTable,DataGrid srcDataGrid,int pageSize,Label srcLabel){
+			Fill("Select count(id) as count_1 from "+srcTable+filter,"count");
+			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count_1"].ToString());
+			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
+
+			if(HttpContext.Current.Request.QueryString["page"]!=null){pageIndex=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{pageIndex=1;}
+			sql="Select top "+pageSize+sql+filter;
+			if(pageIndex>1){//whenthepagenumberispagedirectory1,youneedntaddthiscondition,c.f.inBindList.
+			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+")";
+			}
+			sql=sql+" order by "+order;
+			BindGrid(sql,srcTable,srcDataGrid);
+			srcLabel.Text=GetPagedButtons(pageIndex,pageCount,pageSize,count);
+			}
+		public void
+BindView(string command,string srcTable,GridView srcGridView){
+			Fill(command,srcTable);
+			srcGridView.DataSource=data.Tables[srcTable].DefaultView;
+			srcGridView.DataBind();
+			if(data.Tables[srcTable].Rows.Count==0)srcGridView.ShowFooter=true;else srcGridView.ShowFooter=false;
+			}
+		public void
+BindList(string command,string srcTable,DataList srcDataList){
+			Fill(command,srcTable);
+			srcDataList.DataSource=data.Tables[srcTable].DefaultView;
+			srcDataList.DataBind();
+			if(data.Tables[srcTable].Rows.Count==0)srcDataList.ShowFooter=true;else srcDataList.ShowFooter=false;
+			}
+		public void
+BindList(string command,string srcTable,DataList srcDataList,int pagesize,Label srcLabel){
+			int index;
+			if(HttpContext.Current.Request.QueryString["page"]!=null){index=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{index=1;}
+			Fill(command,srcTable);
+			PagedDataSource page=new PagedDataSource();
+			page.DataSource=this.Data.Tables[srcTable].DefaultView;
+			page.AllowPaging=true;
+			page.PageSize=pagesize;
+			page.CurrentPageIndex=index-1;
+			srcDataList.DataSource=page;srcDataList.DataBind();
+			srcLabel.Text=GetPagedButtons(index,page.PageCount,pagesize,this.Data.Tables[srcTable].Rows.Count);
+			}
+		public void
+BindList(string sql,string filter,string order,string srcTable,DataList srcDataList,int pageSize,Label srcLabel){
+			Fill("Select count(id) as count_1 from "+srcTable+filter,"count");
+			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count_1"].ToString());
+			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
+			if(HttpContext.Current.Request.QueryString["page"]!=null){pageIndex=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{pageIndex=1;}
+			sql="Select top "+pageSize+sql+filter;
+			if(pageIndex>1){//whenthepagenumberispagedirectory1,youneedntaddthiscondition.
+			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+")";
+			}
+			sql=sql+" order by "+order;
+			BindList(sql,srcTable,srcDataList);
+			srcLabel.Text=GetPagedButtons(pageIndex,pageCount,pageSize,count);
+			}
+		public void
+BindDropDownList(string command,string srcTable,DropDownList srcList){
+			Fill(command,srcTable);
+			foreach(DataRow row in this.Data.Tables[srcTable].Rows){
+				ListItem item=new ListItem();
+				try{
+					item.Text+=ConvertDepth(row["depth"]);
+				}catch{}
+				try{
+					item.Text+=Sytevio.UI.Page.GetChineseSpell(row["spell"].ToString())+" ";
+				}catch{}
+				item.Text+=row[0].ToString();item.Value=row[1].ToString();
+				srcList.Items.Add(item);
+					}}
+		public void//2005-10-8
+BindCheckBoxList(string command,string srcTable,CheckBoxList srcList){
+			Fill(command,srcTable);
+			foreach(DataRow row in this.Data.Tables[srcTable].Rows){
+				ListItem item=new ListItem();
+				item.Text=row[0].ToString();item.Value=row[1].ToString();
+				srcList.Items.Add(item);
+				}}
+		public string
+Update(string srcTable){
+						OleDbDataAdapter adapter=(System.Data.OleDb.OleDbDataAdapter)adapters[0];using(new System.Data.OleDb.OleDbCommandBuilder(adapter)){
+						adapter.Update(data,srcTable);
+						data.Tables[srcTable].AcceptChanges();
+						//returnthevalueofthelastinsertedrow
+						Fill("Select @@Identity as ID","data_id");return data.Tables["data_id"].Rows[0]["ID"].ToString();
+							}}
+			public string
+Update(string srcTable,int index){
+						OleDbDataAdapter adapter=(System.Data.OleDb.OleDbDataAdapter)adapters[index];using(new System.Data.OleDb.OleDbCommandBuilder(adapter)){
+						adapter.Update(data,srcTable);data.Tables[srcTable].AcceptChanges();
+						//returnthevalueofthelastinsertedrow
+						Fill("Select @@Identity as ID","data_id");return data.Tables["data_id"].Rows[0]["ID"].ToString();
+							}}
+			public string
+GetIdentity(){
+				Fill("Select @@Identity as ID","GetIdentity");return this.Data.Tables["GetIdentity"].Rows[0]["id"].ToString();
+				}//returnautoidentitycodeofthelastrow
+			public int
+Execute(string command){
+				using(OleDbCommand cmd=new System.Data.OleDb.OleDbCommand(command,conn)){
+				return cmd.ExecuteNonQuery();//returntherowsaffected
+					}}//executeacommandstatement
+		public static void//2005-12-28
+Compress(string dbpath){
+			string tpath=dbpath.Substring(0,dbpath.LastIndexOf("\\"))+"\\ICache.tmp";
+			try{
+			string srcConn="Provider=Microsoft.Jet.OLEDB.4.0;Data Source="+dbpath;
+			string destConn="Provider=Microsoft.Jet.OLEDB.4.0;Data Source="+tpath;
+			object jro=Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
+			object[] obj=new object[2];obj[0]=srcConn;obj[1]=destConn;
+			jro.GetType().InvokeMember("CompactDatabase",BindingFlags.InvokeMethod,null,jro,obj);
+			File.Delete(dbpath);System.IO.File.Move(tpath,dbpath);Marshal.ReleaseComObject(jro);jro=null;
+			}catch{}}
+	}
+}
