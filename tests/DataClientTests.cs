@@ -23,7 +23,7 @@ public class OleDbClientTests:SiteTest{
 		client.BindView("select * from [b_articles] where id=0","none",view);
 		client.BindList("select * from [b_links]","links",list);
 		Assert.Equal(8,grid.Items.Count);Assert.False(grid.ShowFooter);
-		Assert.Equal(0,view.Rows.Count);Assert.True(view.ShowFooter);
+		Assert.Empty(view.Rows);Assert.True(view.ShowFooter);
 		Assert.Equal(3,list.Items.Count);Assert.False(list.ShowFooter);
 	}
 	[Fact]
