@@ -28,8 +28,12 @@ public class OleDbClientTests:SiteTest{
 	}
 	[Fact]
 	public void PagesInMemory(){
+		DataList list=new DataList();Label label=new Label();
+		client.BindList("select * from [b_articles] order by id","articles",list,3,label);
+		Assert.Equal(3,list.Items.Count);
+		Assert.StartsWith("共8条记录 每页3条 第1/3页 首页 上一页 <a href=\"/Default.aspx?page=2\">下一页</a>",label.Text);
 		Request("id=2&page=2");
-		DataGrid grid=new DataGrid();Label label=new Label();
+		DataGrid grid=new DataGrid();
 		client.BindGrid("select * from [b_articles] order by id","articles",grid,3,label);
 		Assert.Equal(3,grid.Items.Count);
 		Assert.Equal("4",grid.Items[0].Cells[0].Text);
