@@ -75,7 +75,7 @@ BindGrid(string command,string srcTable,DataGrid srcDataGrid){
 		public void
 BindGrid(string command,string srcTable,DataGrid srcDataGrid,int pagesize,Label srcLabel){
 			int index;
-			if(HttpContext.Current.Request.QueryString["page"]!=null){index=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{index=1;}
+			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out index)||index<1)index=1;
 			Fill(command,srcTable);
 			PagedDataSource page=new PagedDataSource();
 			page.DataSource=this.Data.Tables[srcTable].DefaultView;
@@ -91,7 +91,7 @@ BindGrid(string sql,string filter,string order,string srcTable,DataGrid srcDataG
 			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count_1"].ToString());
 			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
 
-			if(HttpContext.Current.Request.QueryString["page"]!=null){pageIndex=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{pageIndex=1;}
+			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
 			if(pageIndex>1){//whenthepagenumberispagedirectory1,youneedntaddthiscondition,c.f.inBindList.
 			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+")";
@@ -117,7 +117,7 @@ BindList(string command,string srcTable,DataList srcDataList){
 		public void
 BindList(string command,string srcTable,DataList srcDataList,int pagesize,Label srcLabel){
 			int index;
-			if(HttpContext.Current.Request.QueryString["page"]!=null){index=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{index=1;}
+			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out index)||index<1)index=1;
 			Fill(command,srcTable);
 			PagedDataSource page=new PagedDataSource();
 			page.DataSource=this.Data.Tables[srcTable].DefaultView;
@@ -132,7 +132,7 @@ BindList(string sql,string filter,string order,string srcTable,DataList srcDataL
 			Fill("Select count(id) as count_1 from "+srcTable+filter,"count");
 			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count_1"].ToString());
 			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
-			if(HttpContext.Current.Request.QueryString["page"]!=null){pageIndex=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{pageIndex=1;}
+			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
 			if(pageIndex>1){//whenthepagenumberispagedirectory1,youneedntaddthiscondition.
 			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+")";
@@ -190,13 +190,14 @@ Execute(string command){
 		public static void//2005-12-28
 Compress(string dbpath){
 			string tpath=dbpath.Substring(0,dbpath.LastIndexOf("\\"))+"\\ICache.tmp";
+			object jro=null;
 			try{
 			string srcConn="Provider=Microsoft.Jet.OLEDB.4.0;Data Source="+dbpath;
 			string destConn="Provider=Microsoft.Jet.OLEDB.4.0;Data Source="+tpath;
-			object jro=Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
+			jro=Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
 			object[] obj=new object[2];obj[0]=srcConn;obj[1]=destConn;
 			jro.GetType().InvokeMember("CompactDatabase",BindingFlags.InvokeMethod,null,jro,obj);
-			File.Delete(dbpath);System.IO.File.Move(tpath,dbpath);Marshal.ReleaseComObject(jro);jro=null;
-			}catch{}}
+			File.Delete(dbpath);System.IO.File.Move(tpath,dbpath);
+			}finally{if(jro!=null)Marshal.ReleaseComObject(jro);}}
 	}
 }

@@ -69,7 +69,7 @@ BindGrid(string command,string srcTable,DataGrid srcDataGrid){
 		public void
 BindGrid(string command,string srcTable,DataGrid srcDataGrid,int pagesize,Label srcLabel){
 			int index;
-			if(HttpContext.Current.Request.QueryString["page"]!=null){index=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{index=1;}
+			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out index)||index<1)index=1;
 			Fill(command,srcTable);
 			PagedDataSource page=new PagedDataSource();
 			page.DataSource=this.Data.Tables[srcTable].DefaultView;
@@ -84,7 +84,7 @@ BindGrid(string sql,string filter,string order,string srcTable,DataGrid srcDataG
 			Fill("Select count(id) as count from "+srcTable+filter,"count");
 			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count"].ToString());
 			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
-			if(HttpContext.Current.Request.QueryString["page"]!=null){pageIndex=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{pageIndex=1;}
+			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
 			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+") order by "+order;
 			
@@ -108,7 +108,7 @@ BindList(string command,string srcTable,DataList srcDataList){
 		public void
 BindList(string command,string srcTable,DataList srcDataList,int pagesize,Label srcLabel){
 			int index;
-			if(HttpContext.Current.Request.QueryString["page"]!=null){index=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{index=1;}
+			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out index)||index<1)index=1;
 			Fill(command,srcTable);
 			PagedDataSource page=new PagedDataSource();
 			page.DataSource=this.Data.Tables[srcTable].DefaultView;
@@ -123,7 +123,7 @@ BindList(string sql,string filter,string order,string srcTable,DataList srcDataL
 			Fill("Select count(id) as count from "+srcTable+filter,"count");
 			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count"].ToString());
 			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
-			if(HttpContext.Current.Request.QueryString["page"]!=null&&HttpContext.Current.Request.QueryString["page"]!=""){pageIndex=Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);}else{pageIndex=1;}
+			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
 			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+") order by "+order;
 			BindList(sql,srcTable,srcDataList);

@@ -34,11 +34,13 @@ namespace Sytevio
 			{
 				R=r;
 			}
+			try
+			{
 			if(cid==null)
 			{
 				if(HttpContext.Current.Request.QueryString["id"]!=null)
 				{
-					Cid = int.Parse(HttpContext.Current.Request.QueryString["id"]);
+					int.TryParse(HttpContext.Current.Request.QueryString["id"],out Cid);
 					R.Fill("select id from [b_articles] where cid = "+Cid,"c");
 					if(R.Tables["c"].Rows.Count == 0)
 					{
@@ -58,7 +60,11 @@ namespace Sytevio
 				Cid=Convert.ToInt32(cid);
 				Initialize(cid);
 			}
-			if(disposing==true)R.Dispose();
+			}
+			finally
+			{
+				if(disposing==true)R.Dispose();
+			}
 		}
 		public Articles(OleDbClient r):this(r,null)
 		{
@@ -78,6 +84,7 @@ namespace Sytevio
 				id = int.Parse(parent.ToString());
 			
 			R.Fill("select * from [b_article_categories] where id = "+id,"data_category");
+			if(R.Data.Tables["data_category"].Rows.Count==0)return;
 			DataRow dr = R.Data.Tables["data_category"].Rows[0];
 			Root=Convert.ToInt32(dr["root"]);
 			if(ClassName==null)
@@ -235,9 +242,9 @@ namespace Sytevio
 				foreach(DataRow dr in r.Data.Tables["data_childs"].Rows)
 				{
 					if(dr["link"].ToString()!="")
-						strscript+="menu"+dr["parent"].ToString()+".addItem('  &nbsp;"+dr["name"] +"&nbsp;  ', '"+ dr["link"]+"');\r\n";
+						strscript+="menu"+dr["parent"].ToString()+".addItem('  &nbsp;"+HttpUtility.JavaScriptStringEncode(dr["name"].ToString()) +"&nbsp;  ', '"+ dr["link"]+"');\r\n";
 					else
-						strscript+="menu"+dr["parent"].ToString()+".addItem('  &nbsp;"+dr["name"] +"&nbsp;  ', '../"+dr["folder"].ToString()+"-"+dr["id"].ToString()+".aspx');\r\n";
+						strscript+="menu"+dr["parent"].ToString()+".addItem('  &nbsp;"+HttpUtility.JavaScriptStringEncode(dr["name"].ToString()) +"&nbsp;  ', '../"+dr["folder"].ToString()+"-"+dr["id"].ToString()+".aspx');\r\n";
 				}
 				strscript+="mtDropDown.renderAll();\r\n\t\t\t\t}";
 				//JavaScript

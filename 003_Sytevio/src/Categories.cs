@@ -32,6 +32,7 @@ namespace Sytevio
 		private void Initialize()
 		{
 			R.Fill("select * from ["+Table+"] where id = "+Cid,"category");
+			if(R.Tables["category"].Rows.Count==0)return;
 			DataRow dr = R.Tables["category"].Rows[0];
 			Name = dr["name"].ToString();
 			Root = dr["Root"].ToString();

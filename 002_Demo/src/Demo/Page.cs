@@ -17,9 +17,10 @@ namespace Demo
             string ss = "";
             DataSet ds = new DataSet();
             WebClient wc = new WebClient();
+            StreamReader sr = null;
             try
             {
-                StreamReader sr=new StreamReader(wc.OpenRead("http://www.friendlinks.example/friends/"+site+".xml"),Encoding.Default);
+                sr=new StreamReader(wc.OpenRead("http://www.friendlinks.example/friends/"+site+".xml"),Encoding.Default);
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.DtdProcessing = DtdProcessing.Ignore;
                 settings.XmlResolver = null;
@@ -28,14 +29,13 @@ namespace Demo
                 {
                     ss = ss + "<a target=\"_blank\" href=\"" + dr["url"].ToString() + "\" title=\"" + dr["title"].ToString() + "\" style=\"" + dr["style"].ToString() + "\">" + dr["text"].ToString().Replace("{", "<").Replace("}", ">") + "</a>&nbsp;";
                 }
-                sr.Close();
-                sr.Dispose();
             }
             catch
             {
             }
             finally
             {
+                if (sr != null) sr.Close();
                 ds.Dispose();
                 wc.Dispose();
             }
