@@ -22,7 +22,7 @@ public class OleDbClient:Sytevio.UI.Page{
 	//构造函数
 			public
 OleDbClient(string dbpath,string password){data=new DataSet();
-			if(dbpath.IndexOf(":")==-1)dbpath=HttpContext.Current.Server.MapPath(dbpath);//updated2005-12-28
+			if(dbpath.IndexOf(":")==-1)dbpath=HttpContext.Current.Server.MapPath(dbpath);//updated 2005-12-28
 			if(password==null){
 			conn=new OleDbConnection("Provider = Microsoft.Jet.OLEDB.4.0;Data Source = "+dbpath);
 				}else{conn=new OleDbConnection("Provider = Microsoft.Jet.OLEDB.4.0;Data Source = "+dbpath+";Jet OLEDB:Database Password="+password+";");}
@@ -93,7 +93,7 @@ BindGrid(string sql,string filter,string order,string srcTable,DataGrid srcDataG
 
 			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
-			if(pageIndex>1){//whenthepagenumberispagedirectory1,youneedntaddthiscondition,c.f.inBindList.
+			if(pageIndex>1){//when the page number is 1, you needn't add this condition, c.f. in BindList.
 			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+")";
 			}
 			sql=sql+" order by "+order;
@@ -134,7 +134,7 @@ BindList(string sql,string filter,string order,string srcTable,DataList srcDataL
 			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
 			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
-			if(pageIndex>1){//whenthepagenumberispagedirectory1,youneedntaddthiscondition.
+			if(pageIndex>1){//when the page number is 1, you needn't add this condition.
 			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+")";
 			}
 			sql=sql+" order by "+order;
@@ -168,25 +168,25 @@ Update(string srcTable){
 						OleDbDataAdapter adapter=(System.Data.OleDb.OleDbDataAdapter)adapters[0];using(new System.Data.OleDb.OleDbCommandBuilder(adapter)){
 						adapter.Update(data,srcTable);
 						data.Tables[srcTable].AcceptChanges();
-						//returnthevalueofthelastinsertedrow
+						//return the value of the last inserted row
 						Fill("Select @@Identity as ID","data_id");return data.Tables["data_id"].Rows[0]["ID"].ToString();
 							}}
 			public string
 Update(string srcTable,int index){
 						OleDbDataAdapter adapter=(System.Data.OleDb.OleDbDataAdapter)adapters[index];using(new System.Data.OleDb.OleDbCommandBuilder(adapter)){
 						adapter.Update(data,srcTable);data.Tables[srcTable].AcceptChanges();
-						//returnthevalueofthelastinsertedrow
+						//return the value of the last inserted row
 						Fill("Select @@Identity as ID","data_id");return data.Tables["data_id"].Rows[0]["ID"].ToString();
 							}}
 			public string
 GetIdentity(){
 				Fill("Select @@Identity as ID","GetIdentity");return this.Data.Tables["GetIdentity"].Rows[0]["id"].ToString();
-				}//returnautoidentitycodeofthelastrow
+				}//return the auto identity code of the last row
 			public int
 Execute(string command){
 				using(OleDbCommand cmd=new System.Data.OleDb.OleDbCommand(command,conn)){
-				return cmd.ExecuteNonQuery();//returntherowsaffected
-					}}//executeacommandstatement
+				return cmd.ExecuteNonQuery();//return the rows affected
+					}}//execute a command statement
 		public static void//2005-12-28
 Compress(string dbpath){
 			string tpath=dbpath.Substring(0,dbpath.LastIndexOf("\\"))+"\\ICache.tmp";

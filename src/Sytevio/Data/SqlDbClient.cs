@@ -156,24 +156,24 @@ Update(string srcTable){
 						SqlDataAdapter adapter=(System.Data.SqlClient.SqlDataAdapter)adapters[0];using(new System.Data.SqlClient.SqlCommandBuilder(adapter)){
 						adapter.Update(data,srcTable);
 						data.Tables[srcTable].AcceptChanges();
-						//returnthevalueofthelastinsertedrow
+						//return the value of the last inserted row
 						Fill("Select @@Identity as ID","data_id");return data.Tables["data_id"].Rows[0]["ID"].ToString();
 							}}
 		public string
 Update(string srcTable,int index){
 						SqlDataAdapter adapter=(System.Data.SqlClient.SqlDataAdapter)adapters[index];using(new System.Data.SqlClient.SqlCommandBuilder(adapter)){
 						adapter.Update(data,srcTable);data.Tables[srcTable].AcceptChanges();
-						//returnthevalueofthelastinsertedrow
+						//return the value of the last inserted row
 						Fill("Select @@Identity as ID","data_id");return data.Tables["data_id"].Rows[0]["ID"].ToString();
 							}}
 			public int
 Execute(string command){
 				using(SqlCommand cmd=new System.Data.SqlClient.SqlCommand(command,conn)){
-				return cmd.ExecuteNonQuery();//returntherowsaffected
-					}}//executeacommandstatement
+				return cmd.ExecuteNonQuery();//return the rows affected
+					}}//execute a command statement
 			public string
 GetIdentity(){
 				Fill("Select @@Identity as ID","GetIdentity");return this.Data.Tables["GetIdentity"].Rows[0]["id"].ToString();
-				}//returnautoidentitycodeofthelastrow
+				}//return the auto identity code of the last row
 	}
 }
