@@ -89,7 +89,7 @@ BindGrid(string command,string srcTable,DataGrid srcDataGrid,int pagesize,Label 
 BindGrid(string sql,string filter,string order,string srcTable,DataGrid srcDataGrid,int pageSize,Label srcLabel){
 			Fill("Select count(id) as count_1 from "+srcTable+filter,"count");
 			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count_1"].ToString());
-			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
+			int pageIndex,pageCount=(int)Math.Ceiling((double)count/pageSize);
 
 			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
@@ -131,7 +131,7 @@ BindList(string command,string srcTable,DataList srcDataList,int pagesize,Label 
 BindList(string sql,string filter,string order,string srcTable,DataList srcDataList,int pageSize,Label srcLabel){
 			Fill("Select count(id) as count_1 from "+srcTable+filter,"count");
 			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count_1"].ToString());
-			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
+			int pageIndex,pageCount=(int)Math.Ceiling((double)count/pageSize);
 			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
 			if(pageIndex>1){//when the page number is 1, you needn't add this condition.

@@ -83,7 +83,7 @@ BindGrid(string command,string srcTable,DataGrid srcDataGrid,int pagesize,Label 
 BindGrid(string sql,string filter,string order,string srcTable,DataGrid srcDataGrid,int pageSize,Label srcLabel){
 			Fill("Select count(id) as count from "+srcTable+filter,"count");
 			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count"].ToString());
-			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
+			int pageIndex,pageCount=(int)Math.Ceiling((double)count/pageSize);
 			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
 			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+") order by "+order;
@@ -122,7 +122,7 @@ BindList(string command,string srcTable,DataList srcDataList,int pagesize,Label 
 BindList(string sql,string filter,string order,string srcTable,DataList srcDataList,int pageSize,Label srcLabel){
 			Fill("Select count(id) as count from "+srcTable+filter,"count");
 			int count=int.Parse(this.Data.Tables["count"].Rows[0]["count"].ToString());
-			int pageIndex,pageCount=(int)Math.Ceiling((double)count/(double)pageSize);
+			int pageIndex,pageCount=(int)Math.Ceiling((double)count/pageSize);
 			if(!int.TryParse(HttpContext.Current.Request.QueryString["page"],out pageIndex)||pageIndex<1)pageIndex=1;
 			sql="Select top "+pageSize+sql+filter;
 			sql=sql+" and id not in (select top "+pageSize*(pageIndex-1)+" id from "+srcTable+filter+" order by "+order+") order by "+order;
